@@ -1,0 +1,257 @@
+// Stand-in for the Unity engine: plain physics. Bodies move by their velocity with no gravity, drag
+// or collision response; colliders are axis-aligned boxes and spheres that report when they begin
+// to overlap, and rays and lines are cast against them.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Rigidbody : Component
+    {
+        public Vector3 velocity;
+        public float mass = 1;
+
+        /// <summary>Changes the velocity at once by force / mass over one physics step.</summary>
+        public void AddForce(Vector3 force)
+        {
+            velocity += force / mass * Time.fixedDeltaTime;
+        }
+    }
+
+    public class Collider : Component
+    {
+        public bool enabled = true;
+        public bool isTrigger;
+
+        // The world-space shape, worked out by Refresh before each step or cast: a box (centre, half
+        // extents) or a sphere (centre, radius), and the body it belongs to.
+        [NonSerialized] internal Vector3 worldCenter, extents;
+        [NonSerialized] internal float worldRadius;
+        [NonSerialized] internal Rigidbody body;
+
+        internal virtual bool IsSphere { get { return false; } }
+
+        internal virtual void Refresh()
+        {
+            body = null;
+            for (Transform t = transform; t != null && body == null; t = t.parent)
+                body = t.GetComponent<Rigidbody>();
+        }
+
+        internal bool Contains(Vector3 p)
+        {
+            Vector3 d = p - worldCenter, e = extents;
+            if (IsSphere) return d.magnitude < worldRadius;
+            return Math.Abs(d.x) < e.x && Math.Abs(d.y) < e.y && Math.Abs(d.z) < e.z;
+        }
+
+        // Nearest point on the shape to p.
+        internal Vector3 Closest(Vector3 p)
+        {
+            Vector3 c = worldCenter, e = extents;
+            if (IsSphere)
+            {
+                Vector3 d = p - c;
+                return d.magnitude <= worldRadius ? p : c + d.normalized * worldRadius;
+            }
+            return new Vector3(Mathf.Clamp(p.x, c.x - e.x, c.x + e.x), Mathf.Clamp(p.y, c.y - e.y, c.y + e.y), Mathf.Clamp(p.z, c.z - e.z, c.z + e.z));
+        }
+
+        internal bool Overlaps(Collider other)
+        {
+            if (IsSphere) return (other.Closest(worldCenter) - worldCenter).magnitude < worldRadius;
+            if (other.IsSphere) return other.Overlaps(this);
+            Vector3 d = other.worldCenter - worldCenter, e = extents + other.extents;
+            return Math.Abs(d.x) < e.x && Math.Abs(d.y) < e.y && Math.Abs(d.z) < e.z;
+        }
+
+        // Distance along the ray (direction of length 1) to where it enters the shape, or -1.
+        internal float Cast(Vector3 origin, Vector3 direction)
+        {
+            Vector3 c = worldCenter, e = extents;
+            if (IsSphere)
+            {
+                Vector3 o = origin - c;
+                float b = Vector3.Dot(o, direction), disc = b * b - (Vector3.Dot(o, o) - worldRadius * worldRadius);
+                if (disc < 0) return -1;
+                float t = -b - (float)Math.Sqrt(disc);
+                return t >= 0 ? t : -1;
+            }
+            float near = 0, far = float.MaxValue;
+            float[] oo = { origin.x - c.x, origin.y - c.y, origin.z - c.z }, dd = { direction.x, direction.y, direction.z }, ee = { e.x, e.y, e.z };
+            for (int i = 0; i < 3; i++)
+            {
+                if (Math.Abs(dd[i]) < 1e-9f)
+                {
+                    if (Math.Abs(oo[i]) > ee[i]) return -1;
+                    continue;
+                }
+                float t1 = (-ee[i] - oo[i]) / dd[i], t2 = (ee[i] - oo[i]) / dd[i];
+                near = Math.Max(near, Math.Min(t1, t2));
+                far = Math.Min(far, Math.Max(t1, t2));
+                if (near > far) return -1;
+            }
+            return near;
+        }
+    }
+
+    public class BoxCollider : Collider
+    {
+        public Vector3 center;
+        public Vector3 size = Vector3.one;
+
+        internal override void Refresh()
+        {
+            base.Refresh();
+            Vector3 scale = transform.lossyScale, s = Vector3.Scale(scale, size) / 2;
+            worldCenter = transform.position + Vector3.Scale(scale, center);
+            extents = new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z));
+        }
+    }
+
+    public class SphereCollider : Collider
+    {
+        public Vector3 center;
+        public float radius = 0.5f;
+
+        internal override bool IsSphere { get { return true; } }
+
+        internal override void Refresh()
+        {
+            base.Refresh();
+            Vector3 s = transform.lossyScale;
+            worldCenter = transform.position + Vector3.Scale(s, center);
+            worldRadius = radius * Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z)));
+            extents = new Vector3(worldRadius, worldRadius, worldRadius);
+        }
+    }
+
+    public class Collision
+    {
+        public GameObject gameObject { get; }
+
+        internal Collision(GameObject other) { gameObject = other; }
+    }
+
+    public struct Ray
+    {
+        public Vector3 origin, direction;
+
+        public Ray(Vector3 origin, Vector3 direction)
+        {
+            this.origin = origin;
+            this.direction = direction.normalized;
+        }
+    }
+
+    public struct RaycastHit
+    {
+        public Vector3 point;
+        public float distance;
+        public Collider collider;
+
+        public Transform transform { get { return collider == null ? null : collider.transform; } }
+    }
+
+    public static class Physics
+    {
+        // Every layer but Ignore Raycast (2).
+        const int DefaultRaycastLayers = ~(1 << 2);
+        internal static HashSet<(int, int)> touching = new HashSet<(int, int)>();
+
+        static List<Collider> Colliders()
+        {
+            List<Collider> list = new List<Collider>();
+            foreach (GameObject go in Engine.objects)
+                if (!go.destroyed && go.activeInHierarchy)
+                    foreach (Component c in go.components)
+                        if (c is Collider col && col.enabled)
+                        {
+                            col.Refresh();
+                            list.Add(col);
+                        }
+            return list;
+        }
+
+        /// <summary>
+        /// Moves bodies by their velocity, then sends OnTriggerEnter or OnCollisionEnter for each pair,
+        /// at least one with a body, that has begun to overlap.
+        /// </summary>
+        internal static void Step()
+        {
+            foreach (GameObject go in Engine.objects)
+                if (!go.destroyed && go.activeInHierarchy)
+                {
+                    Rigidbody body = go.GetComponent<Rigidbody>();
+                    if (body != null) go.transform.position += body.velocity * Time.fixedDeltaTime;
+                }
+            List<Collider> all = Colliders();
+            List<(Collider, Collider)> began = new List<(Collider, Collider)>();
+            HashSet<(int, int)> now = new HashSet<(int, int)>();
+            foreach (Collider a in all)
+            {
+                if (a.body == null) continue;
+                foreach (Collider b in all)
+                {
+                    if (a.body == b.body) continue;
+                    (int, int) key = a.id < b.id ? (a.id, b.id) : (b.id, a.id);
+                    if (now.Contains(key) || !a.Overlaps(b)) continue;
+                    now.Add(key);
+                    if (!touching.Contains(key)) began.Add((a, b));
+                }
+            }
+            touching = now;
+            foreach ((Collider a, Collider b) in began)
+            {
+                if (a.isTrigger || b.isTrigger)
+                {
+                    Tell(a.gameObject, "OnTriggerEnter", b);
+                    Tell(b.gameObject, "OnTriggerEnter", a);
+                }
+                else
+                {
+                    Tell(a.gameObject, "OnCollisionEnter", new Collision(b.gameObject));
+                    Tell(b.gameObject, "OnCollisionEnter", new Collision(a.gameObject));
+                }
+            }
+        }
+
+        static void Tell(GameObject go, string message, object arg)
+        {
+            if (go.destroyed || !go.activeInHierarchy) return;
+            foreach (Component c in go.components.ToArray())
+                if (c is MonoBehaviour m) Engine.Send(m, message, arg);
+        }
+
+        /// <summary>
+        /// The nearest collider on a layer in the mask that the ray enters within maxDistance;
+        /// colliders that hold the ray's origin are skipped.
+        /// </summary>
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
+        {
+            hitInfo = default;
+            float best = float.MaxValue;
+            foreach (Collider c in Colliders())
+            {
+                if ((layerMask & (1 << c.gameObject.layer)) == 0 || c.Contains(ray.origin)) continue;
+                float t = c.Cast(ray.origin, ray.direction);
+                if (t >= 0 && t <= maxDistance && t < best)
+                {
+                    best = t;
+                    hitInfo = new RaycastHit { point = ray.origin + ray.direction * t, distance = t, collider = c };
+                }
+            }
+            return hitInfo.collider != null;
+        }
+
+        public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask)
+        {
+            return Raycast(new Ray(start, end - start), out hitInfo, Vector3.Distance(start, end), layerMask);
+        }
+
+        public static bool Linecast(Vector3 start, Vector3 end)
+        {
+            return Linecast(start, end, out RaycastHit _, DefaultRaycastLayers);
+        }
+    }
+}
