@@ -305,8 +305,9 @@ public class Level : MonoBehaviour {
             if (chunk.position != startChunk && Physics.Linecast(chunk.center.transform.position, GetChunk(startChunk).center.transform.position))
                 for (int i = 0; i < maxEnemiesPerRoom; i++) {
                     Enemy temp = Instantiate(Nyx.Choice(enemyPrefabs), chunk.GetEmptyCell().transform.position, Quaternion.identity, transform);
-                    // Health is added to the prefab value; damage modifier replaces it.
-                    temp.health += enemyHealthModifier;
+                    // Health is added to the prefab's max health, which Start copies into health;
+                    // damage modifier replaces it.
+                    temp.maxHealth += enemyHealthModifier;
                     temp.damageModifier = enemyDamageModifier;
                     enemyCount++;
                 }

@@ -86,6 +86,7 @@ namespace UnityEngine
         {
             c.go = this;
             components.Add(c);
+            Engine.changes++;
         }
 
         public bool activeSelf { get { return active; } }
@@ -100,6 +101,7 @@ namespace UnityEngine
             if (active == value) return;
             bool was = activeInHierarchy;
             active = value;
+            Engine.changes++;
             if (was != activeInHierarchy) Engine.ActivationChanged(this, !was);
         }
 
@@ -146,6 +148,7 @@ namespace UnityEngine
             {
                 if (isEnabled == value) return;
                 isEnabled = value;
+                Engine.changes++;
                 if (go.activeInHierarchy && this is MonoBehaviour m) Engine.Send(m, value ? "OnEnable" : "OnDisable");
             }
         }

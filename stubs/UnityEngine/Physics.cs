@@ -18,10 +18,16 @@ namespace UnityEngine
         }
     }
 
-    public class Collider : Component
+    public abstract class Collider : Component
     {
-        public bool enabled = true;
+        bool isEnabled = true;
         public bool isTrigger;
+
+        public bool enabled
+        {
+            get { return isEnabled; }
+            set { isEnabled = value; Engine.changes++; }
+        }
 
         // The world-space shape, worked out by Refresh before each step or cast: a box (centre, half
         // extents) or a sphere (centre, radius), and the body it belongs to.
@@ -31,7 +37,18 @@ namespace UnityEngine
 
         internal virtual bool IsSphere { get { return false; } }
 
-        internal virtual void Refresh()
+        [NonSerialized] int refreshedAt;
+
+        internal void Refresh()
+        {
+            if (refreshedAt == transform.stamp) return;
+            refreshedAt = transform.stamp;
+            Shape();
+        }
+
+        internal abstract void Shape();
+
+        internal void FindBody()
         {
             body = null;
             for (Transform t = transform; t != null && body == null; t = t.parent)
@@ -59,10 +76,10 @@ namespace UnityEngine
 
         internal bool Overlaps(Collider other)
         {
-            if (IsSphere) return (other.Closest(worldCenter) - worldCenter).magnitude < worldRadius;
-            if (other.IsSphere) return other.Overlaps(this);
             Vector3 d = other.worldCenter - worldCenter, e = extents + other.extents;
-            return Math.Abs(d.x) < e.x && Math.Abs(d.y) < e.y && Math.Abs(d.z) < e.z;
+            if (Math.Abs(d.x) >= e.x || Math.Abs(d.y) >= e.y || Math.Abs(d.z) >= e.z) return false;
+            if (IsSphere) return (other.Closest(worldCenter) - worldCenter).magnitude < worldRadius;
+            return !other.IsSphere || other.Overlaps(this);
         }
 
         // Distance along the ray (direction of length 1) to where it enters the shape, or -1.
@@ -78,20 +95,19 @@ namespace UnityEngine
                 return t >= 0 ? t : -1;
             }
             float near = 0, far = float.MaxValue;
-            float[] oo = { origin.x - c.x, origin.y - c.y, origin.z - c.z }, dd = { direction.x, direction.y, direction.z }, ee = { e.x, e.y, e.z };
-            for (int i = 0; i < 3; i++)
-            {
-                if (Math.Abs(dd[i]) < 1e-9f)
-                {
-                    if (Math.Abs(oo[i]) > ee[i]) return -1;
-                    continue;
-                }
-                float t1 = (-ee[i] - oo[i]) / dd[i], t2 = (ee[i] - oo[i]) / dd[i];
-                near = Math.Max(near, Math.Min(t1, t2));
-                far = Math.Min(far, Math.Max(t1, t2));
-                if (near > far) return -1;
-            }
+            if (!Slab(origin.x - c.x, direction.x, e.x, ref near, ref far) || !Slab(origin.y - c.y, direction.y, e.y, ref near, ref far)
+                || !Slab(origin.z - c.z, direction.z, e.z, ref near, ref far)) return -1;
             return near;
+        }
+
+        // Narrows [near, far] to where the ray lies between the box's two faces on one axis.
+        static bool Slab(float o, float d, float e, ref float near, ref float far)
+        {
+            if (Math.Abs(d) < 1e-9f) return Math.Abs(o) <= e;
+            float t1 = (-e - o) / d, t2 = (e - o) / d;
+            near = Math.Max(near, Math.Min(t1, t2));
+            far = Math.Min(far, Math.Max(t1, t2));
+            return near <= far;
         }
     }
 
@@ -100,9 +116,8 @@ namespace UnityEngine
         public Vector3 center;
         public Vector3 size = Vector3.one;
 
-        internal override void Refresh()
+        internal override void Shape()
         {
-            base.Refresh();
             Vector3 scale = transform.lossyScale, s = Vector3.Scale(scale, size) / 2;
             worldCenter = transform.position + Vector3.Scale(scale, center);
             extents = new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z));
@@ -116,9 +131,8 @@ namespace UnityEngine
 
         internal override bool IsSphere { get { return true; } }
 
-        internal override void Refresh()
+        internal override void Shape()
         {
-            base.Refresh();
             Vector3 s = transform.lossyScale;
             worldCenter = transform.position + Vector3.Scale(s, center);
             worldRadius = radius * Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z)));
@@ -159,18 +173,27 @@ namespace UnityEngine
         const int DefaultRaycastLayers = ~(1 << 2);
         internal static HashSet<(int, int)> touching = new HashSet<(int, int)>();
 
+        static List<Collider> colliders = new List<Collider>();
+        static int listedAt = -1;
+
+        // Enabled colliders on active objects, listed again only after objects or colliders change.
         static List<Collider> Colliders()
         {
-            List<Collider> list = new List<Collider>();
-            foreach (GameObject go in Engine.objects)
-                if (!go.destroyed && go.activeInHierarchy)
-                    foreach (Component c in go.components)
-                        if (c is Collider col && col.enabled)
-                        {
-                            col.Refresh();
-                            list.Add(col);
-                        }
-            return list;
+            if (listedAt != Engine.changes)
+            {
+                listedAt = Engine.changes;
+                colliders = new List<Collider>();
+                foreach (GameObject go in Engine.objects)
+                    if (!go.destroyed && go.activeInHierarchy)
+                        foreach (Component c in go.components)
+                            if (c is Collider col && col.enabled)
+                            {
+                                col.FindBody();
+                                colliders.Add(col);
+                            }
+            }
+            foreach (Collider c in colliders) c.Refresh();
+            return colliders;
         }
 
         /// <summary>
@@ -231,8 +254,13 @@ namespace UnityEngine
         {
             hitInfo = default;
             float best = float.MaxValue;
+            // The box around the cast part of the ray rules out most colliders at once.
+            Vector3 end = ray.origin + ray.direction * maxDistance;
+            Vector3 mid = (ray.origin + end) / 2, half = (end - ray.origin) / 2;
             foreach (Collider c in Colliders())
             {
+                Vector3 d = c.worldCenter - mid, e = c.extents;
+                if (Math.Abs(d.x) > e.x + Math.Abs(half.x) || Math.Abs(d.y) > e.y + Math.Abs(half.y) || Math.Abs(d.z) > e.z + Math.Abs(half.z)) continue;
                 if ((layerMask & (1 << c.gameObject.layer)) == 0 || c.Contains(ray.origin)) continue;
                 float t = c.Cast(ray.origin, ray.direction);
                 if (t >= 0 && t <= maxDistance && t < best)

@@ -9,25 +9,64 @@ namespace UnityEngine
         internal Transform parentT;
         internal readonly List<Transform> children = new List<Transform>();
 
-        public Vector3 localPosition { get; set; }
-        public Quaternion localRotation { get; set; } = Quaternion.identity;
-        public Vector3 localScale { get; set; } = Vector3.one;
+        // Local values are set; the world values are kept worked out from them, for this
+        // transform and its children, whenever either changes.
+        Vector3 localPos, worldPos;
+        Quaternion localRot = Quaternion.identity, worldRot = Quaternion.identity;
+        Vector3 localScl = Vector3.one, worldScale = Vector3.one;
 
-        internal Vector3 lossyScale
+        public Vector3 localPosition
         {
-            get { return parentT == null ? localScale : Vector3.Scale(parentT.lossyScale, localScale); }
+            get { return localPos; }
+            set { localPos = value; Changed(); }
+        }
+
+        public Quaternion localRotation
+        {
+            get { return localRot; }
+            set { localRot = value; Changed(); }
+        }
+
+        public Vector3 localScale
+        {
+            get { return localScl; }
+            set { localScl = value; Changed(); }
+        }
+
+        internal Vector3 lossyScale { get { return worldScale; } }
+
+        // Set anew whenever the world values change.
+        static int stamps;
+        internal int stamp;
+
+        void Changed()
+        {
+            stamp = ++stamps;
+            if (parentT == null)
+            {
+                worldRot = localRot;
+                worldScale = localScl;
+                worldPos = localPos;
+            }
+            else
+            {
+                worldRot = parentT.worldRot * localRot;
+                worldScale = Vector3.Scale(parentT.worldScale, localScl);
+                worldPos = parentT.worldPos + parentT.worldRot * Vector3.Scale(parentT.worldScale, localPos);
+            }
+            foreach (Transform child in children) child.Changed();
         }
 
         public Vector3 position
         {
-            get { return parentT == null ? localPosition : parentT.position + parentT.rotation * Vector3.Scale(parentT.lossyScale, localPosition); }
+            get { return worldPos; }
             set
             {
                 if (parentT == null) localPosition = value;
                 else
                 {
-                    Vector3 scale = parentT.lossyScale;
-                    Vector3 p = Quaternion.Inverse(parentT.rotation) * (value - parentT.position);
+                    Vector3 scale = parentT.worldScale;
+                    Vector3 p = Quaternion.Inverse(parentT.worldRot) * (value - parentT.worldPos);
                     localPosition = new Vector3(p.x / scale.x, p.y / scale.y, p.z / scale.z);
                 }
             }
@@ -35,8 +74,8 @@ namespace UnityEngine
 
         public Quaternion rotation
         {
-            get { return parentT == null ? localRotation : parentT.rotation * localRotation; }
-            set { localRotation = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value; }
+            get { return worldRot; }
+            set { localRotation = parentT == null ? value : Quaternion.Inverse(parentT.worldRot) * value; }
         }
 
         public Vector3 forward { get { return rotation * Vector3.forward; } }
@@ -60,7 +99,9 @@ namespace UnityEngine
             bool was = gameObject.activeInHierarchy;
             if (parentT != null) parentT.children.Remove(this);
             parentT = newParent;
+            Engine.changes++;
             if (newParent != null) newParent.children.Add(this);
+            Changed();
             if (was != gameObject.activeInHierarchy) Engine.ActivationChanged(gameObject, !was);
         }
 
