@@ -31,6 +31,9 @@ public class JobTests : GameTest {
         Program.Click("BackToMain");
         Assert.True(menu.main.activeSelf);
         Assert.False(menu.options.activeSelf);
+        Program.Click("StartGame");
+        Engine.Frame();
+        Assert.Null(Sound("sfxText"));
     }
 
     [Fact]
@@ -102,6 +105,10 @@ public class JobTests : GameTest {
         Assert.False(Player.player.weapon.canFire);
 
         Frames(30);
+        Assert.True(Player.player.weapon.canFire);
+        Input.Hold("Fire1", true);
+        Engine.Frame();
+        Player.player.gameObject.SetActive(false);
         Assert.True(Player.player.weapon.canFire);
     }
 
@@ -217,9 +224,11 @@ public class JobTests : GameTest {
         foreach (Enemy enemy in Live<Enemy>()) UnityEngine.Object.Destroy(enemy.gameObject);
         first.enemyCount = 0;
         player.experience = 100;
-        Frames(2);
+        player.transform.position += new Vector3(1, 0, 0);
+        Frames(3);
         Exit exit = Live<Exit>().Single();
         Assert.Equal(first.GetStart(), exit.transform.position);
+        Assert.Equal(exit.transform.position, player.transform.position);
 
         Frames(95);
         Assert.Equal(0, GameManager.floor);
@@ -271,5 +280,55 @@ public class JobTests : GameTest {
         Assert.Empty(Live<Level>());
         Program.Click("StartGame");
         Assert.Single(Live<Level>());
+    }
+
+    [Fact]
+    public void GallanixColorsHoldTheirDocumentedValues() {
+        Assert.Equal(new Color(1, 0.5f, 0.5f), Colors.lightRed);
+        Assert.Equal(new Color(0.5f, 0, 0), Colors.darkRed);
+        Assert.Equal(new Color(0.25f, 0, 0), Colors.darkerRed);
+        Assert.Equal(new Color(0.5f, 0.25f, 0.25f), Colors.desaturatedRed);
+        Assert.Equal(Colors.grey, Colors.lightGrey);
+        Assert.Equal(0.77f, Hue(Colors.GetLeftTriadColor(Color.HSVToRGB(0.1f, 1, 1))), 3);
+        Assert.Equal(0.23f, Hue(Colors.GetRightTriadColor(Color.HSVToRGB(0.9f, 1, 1))), 3);
+        Assert.Contains(Colors.GetRandomColor(), Colors.colors);
+    }
+
+    static float Hue(Color c) {
+        Color.RGBToHSV(c, out float h, out float s, out float v);
+        return h;
+    }
+
+    [Fact]
+    public void AudioManagerPlaysMusicAndClipsUntilReset() {
+        AudioClip music = AudioClip.Create("music", 44100, 1, 44100, false);
+        AudioClip shot = AudioClip.Create("shot", 22050, 1, 44100, false);
+        AudioManager.musicVolume = 0.3f;
+        AudioManager.sfxVolume = 0.6f;
+        AudioManager.PlayMusic(music);
+        AudioSource musicSource = Sound("music");
+        Assert.True(musicSource.isPlaying && musicSource.loop);
+        Assert.Equal(0.3f, musicSource.volume);
+
+        AudioManager.PlayClip(shot, new Vector3(1, 2, 3), true, true);
+        AudioSource looped = Sound("shot");
+        Assert.True(looped.loop);
+        Assert.Equal(0.6f, looped.volume);
+        Assert.InRange(looped.pitch, 0.9f, 1.1f);
+        Assert.Equal(new Vector3(1, 2, 3), looped.transform.position);
+        AudioManager.PlayClip(shot);
+        AudioSource once = Sound("shot");
+        Assert.Equal(1, once.pitch);
+        Frames(30);
+        Assert.True(once == null);
+        Assert.True(looped.isPlaying);
+
+        AudioManager.StopMusic();
+        Assert.False(musicSource.isPlaying);
+        AudioManager.PlayMusic(music);
+        AudioManager.Reset();
+        Engine.Frame();
+        Assert.True(looped == null);
+        Assert.False(musicSource.isPlaying);
     }
 }
