@@ -44,7 +44,7 @@ public class JobTests : GameTest {
         Assert.True(Player.player == null);
 
         Engine.Clear();
-        new GameObject().AddComponent<DeathScreen>().Quit();
+        new GameObject("Death Screen").AddComponent<DeathScreen>().Quit();
         Assert.True(Application.quitRequested);
     }
 

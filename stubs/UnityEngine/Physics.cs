@@ -29,15 +29,14 @@ namespace UnityEngine
             set { isEnabled = value; Engine.changes++; }
         }
 
-        // The world-space shape, worked out by Refresh before each step or cast: a box (centre, half
-        // extents) or a sphere (centre, radius), and the body it belongs to.
+        // The world-space shape, worked out again by Refresh once the transform has moved: a box
+        // (centre, half extents) or a sphere (centre, radius); and the body it belongs to.
         [NonSerialized] internal Vector3 worldCenter, extents;
         [NonSerialized] internal float worldRadius;
         [NonSerialized] internal Rigidbody body;
+        [NonSerialized] int refreshedAt = -1;
 
         internal virtual bool IsSphere { get { return false; } }
-
-        [NonSerialized] int refreshedAt;
 
         internal void Refresh()
         {
@@ -161,7 +160,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Vector3 point;
-        public float distance;
         public Collider collider;
 
         public Transform transform { get { return collider == null ? null : collider.transform; } }
@@ -266,7 +264,7 @@ namespace UnityEngine
                 if (t >= 0 && t <= maxDistance && t < best)
                 {
                     best = t;
-                    hitInfo = new RaycastHit { point = ray.origin + ray.direction * t, distance = t, collider = c };
+                    hitInfo = new RaycastHit { point = ray.origin + ray.direction * t, collider = c };
                 }
             }
             return hitInfo.collider != null;

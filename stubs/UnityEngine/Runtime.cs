@@ -36,8 +36,7 @@ namespace UnityEngine
 
     public enum CursorLockMode
     {
-        None,
-        Locked
+        None
     }
 
     public static class Cursor

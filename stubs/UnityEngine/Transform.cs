@@ -78,8 +78,6 @@ namespace UnityEngine
             set { localRotation = parentT == null ? value : Quaternion.Inverse(parentT.worldRot) * value; }
         }
 
-        public Vector3 forward { get { return rotation * Vector3.forward; } }
-
         /// <summary>Setting the parent keeps the world position and rotation.</summary>
         public Transform parent
         {
@@ -104,8 +102,6 @@ namespace UnityEngine
             Changed();
             if (was != gameObject.activeInHierarchy) Engine.ActivationChanged(gameObject, !was);
         }
-
-        public int childCount { get { return children.Count; } }
 
         public Transform GetChild(int index) { return children[index]; }
 
