@@ -146,6 +146,8 @@ public class JobTests : GameTest {
         Frames(10);
         Assert.True(enemy.transform.localScale.x > 1);
 
+        // A second hit before the object is removed does not kill it again.
+        enemy.TakeDamage(100, Vector3.zero);
         enemy.TakeDamage(100, Vector3.zero);
         Engine.Frame();
         Assert.True(enemy == null);

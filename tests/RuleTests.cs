@@ -84,19 +84,6 @@ public class RuleTests : GameTest {
     }
 
     [Fact]
-    public void RepeatedHitsKillAnEnemyOnce() {
-        StartGame();
-        MeleeEnemy enemy = Spawn<MeleeEnemy>(3);
-        Engine.Frame();
-        int enemies = Level.level.enemyCount;
-        enemy.TakeDamage(100, Vector3.zero);
-        enemy.TakeDamage(100, Vector3.zero);
-        Engine.Frame();
-        Assert.Equal(enemies - 1, Level.level.enemyCount);
-        Assert.Single(Live<DeathExplosion>());
-    }
-
-    [Fact]
     public void HurtPlayerMakesEnemiesDropHealth() {
         StartGame();
         Player.player.health = 1;
