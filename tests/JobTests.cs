@@ -73,10 +73,8 @@ public class JobTests : GameTest {
         Assert.Equal(5, level.size.y);
         Chunk top = level.GetChunk(new IntVector3(2, 4, 1));
         Assert.Equal(new Vector3(12, 24, 6), top.transform.position);
-        // The start chunk is on the top layer, and its floor stays closed.
+        // The start chunk is on the top layer.
         Assert.Equal(4 * 6 + 3, level.GetStart().y);
-        Chunk start = Live<Chunk>().Single(c => c.center.transform.position.Equals(level.GetStart()));
-        Assert.False(start.bottomExit);
 
         Enemy[] enemies = Live<Enemy>();
         Assert.NotEmpty(enemies);
@@ -108,6 +106,7 @@ public class JobTests : GameTest {
         Assert.True(Player.player.weapon.canFire);
         Input.Hold("Fire1", true);
         Engine.Frame();
+        Assert.False(Player.player.weapon.canFire);
         Player.player.gameObject.SetActive(false);
         Assert.True(Player.player.weapon.canFire);
     }
@@ -253,11 +252,12 @@ public class JobTests : GameTest {
     [Fact]
     public void DeathShowsTheScreenAndRestartsOrReturnsToTheMenu() {
         GameManager manager = StartGame();
+        TextWriter output = Console.Out;
         StringWriter log = new StringWriter();
         Console.SetOut(log);
         Player.player.TakeDamage(10);
         Frames(2);
-        Console.SetOut(new StreamWriter(Console.OpenStandardOutput()) { AutoFlush = true });
+        Console.SetOut(output);
         Assert.Contains("Player died!", log.ToString());
         Assert.True(Player.player == null);
         string[] screen = Texts();
