@@ -1,12 +1,14 @@
 using System;
 using System.Globalization;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Gallanix;
 
 /// <summary>
 /// Does the engine's part: builds the scene, runs frames, and takes one typed command a line until
-/// the game quits or the input ends. After each command it prints every active UI text.
+/// the game quits or the input ends. After each command it prints every active UI text, then each
+/// enemy and health pickup that the main camera has a clear line to.
 /// </summary>
 public static class Program {
     public static void Main(string[] args) {
@@ -46,6 +48,20 @@ public static class Program {
             }
             foreach (Text text in UnityEngine.Object.FindObjectsOfType<Text>())
                 Console.WriteLine(text.text);
+            PrintSeen();
+        }
+    }
+
+    // "Name at x y z" for each enemy and health pickup that the main camera sees past the walls,
+    // with the mask the shotgun uses.
+    static void PrintSeen() {
+        Camera eye = Camera.main;
+        if (eye == null) return;
+        foreach (MonoBehaviour thing in UnityEngine.Object.FindObjectsOfType<Enemy>().Concat<MonoBehaviour>(UnityEngine.Object.FindObjectsOfType<HealthPickup>())) {
+            Vector3 at = thing.transform.position;
+            if (Physics.Linecast(eye.transform.position, at, out RaycastHit hit, ~(1 << 9)) && hit.transform != thing.transform) continue;
+            Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0} at {1} {2} {3}", thing.name.Replace("(Clone)", ""),
+                Math.Round(at.x, 1), Math.Round(at.y, 1), Math.Round(at.z, 1)));
         }
     }
 

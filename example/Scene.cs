@@ -38,10 +38,7 @@ public static class Scene {
 
         GameObject xp = MakeBody("Experience", prefabs, material, 0.25f, false);
         xp.AddComponent<Experience>().pickupSound = Clip("pickupSound");
-        GameObject health = MakeBody("Health Pickup", prefabs, material, 0.5f, false);
-        // Heavy, so the drop's push leaves it in its room.
-        health.GetComponent<Rigidbody>().mass = 50;
-        HealthPickup healthPickup = health.AddComponent<HealthPickup>();
+        HealthPickup healthPickup = MakeBody("Health Pickup", prefabs, material, 0.5f, false).AddComponent<HealthPickup>();
         Projectile projectile = MakeBody("Projectile", prefabs, material, 0.25f, true).AddComponent<Projectile>();
 
         MeleeEnemy melee = MakeEnemy<MeleeEnemy>("Melee Enemy", prefabs, material, explosion, xp, healthPickup);

@@ -38,9 +38,11 @@ public abstract class GameTest {
         return Object.FindObjectsOfType<T>();
     }
 
-    // An enemy from the level's prefab, placed in front of the player inside the start room.
+    // An enemy from the level's prefab, placed distance (at most 3) in front of the player in the
+    // start room's open inside; the player is first moved back to one cell from the room's back wall.
     protected static T Spawn<T>(float distance) where T : Enemy {
         T prefab = Level.level.enemyPrefabs.OfType<T>().First();
+        Player.player.transform.position = Level.level.GetStart() - new Vector3(0, 0, 2);
         Vector3 at = Player.player.transform.position + new Vector3(0, 0, distance);
         return Object.Instantiate(prefab, at, Quaternion.identity, Level.level.transform);
     }

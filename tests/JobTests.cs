@@ -38,10 +38,12 @@ public class JobTests : GameTest {
 
     [Fact]
     public void QuitEndsTheExample() {
-        Console.SetIn(new StringReader("QuitGame\nStartGame\n"));
+        StringReader input = new StringReader("QuitGame\nStartGame\n");
+        Console.SetIn(input);
         Program.Main(new string[0]);
         Assert.True(Application.quitRequested);
-        Assert.True(Player.player == null);
+        // The example stopped reading at the click.
+        Assert.Equal("StartGame", input.ReadLine());
 
         Engine.Clear();
         new GameObject("Death Screen").AddComponent<DeathScreen>().Quit();
@@ -146,6 +148,7 @@ public class JobTests : GameTest {
         Assert.True(enemy.transform.localScale.x > 1);
 
         // A second hit before the object is removed does not kill it again.
+        Vector3 at = enemy.transform.position;
         enemy.TakeDamage(100, Vector3.zero);
         enemy.TakeDamage(100, Vector3.zero);
         Engine.Frame();
@@ -153,7 +156,7 @@ public class JobTests : GameTest {
         Assert.Equal(enemies - 1, Level.level.enemyCount);
         Assert.InRange(Live<Experience>().Length, enemy.minXP, enemy.maxXP - 1);
         Assert.Single(Live<DeathExplosion>());
-        Assert.Equal("deathSound", Sound("deathSound").clip.name);
+        Assert.Equal(at, Sound("deathSound").transform.position);
         Assert.Empty(Live<HealthPickup>());
     }
 

@@ -1,6 +1,8 @@
-// Stand-in for the Unity engine: plain physics. Bodies move by their velocity with no gravity, drag
-// or collision response; colliders are axis-aligned boxes and spheres that report when they begin
-// to overlap, and rays and lines are cast against them.
+// Stand-in for the Unity engine: plain physics. Bodies move by their velocity with no gravity or
+// drag; the only collision response is that a body whose move would make one of its solid colliders
+// begin to overlap a solid collider on no body (a wall) stays where it was and stops. Colliders are
+// axis-aligned boxes and spheres that report when they begin to overlap, and rays and lines are
+// cast against them.
 using System;
 using System.Collections.Generic;
 
@@ -195,18 +197,29 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Moves bodies by their velocity, then sends OnTriggerEnter or OnCollisionEnter for each pair,
-        /// at least one with a body, that has begun to overlap.
+        /// Moves bodies by their velocity, taking back and stopping a move that runs into a wall, then
+        /// sends OnTriggerEnter or OnCollisionEnter for each pair, at least one with a body, that has
+        /// begun to overlap.
         /// </summary>
         internal static void Step()
         {
+            List<Collider> all = Colliders();
+            List<Collider> walls = all.FindAll(c => c.body == null && !c.isTrigger);
             foreach (GameObject go in Engine.objects)
                 if (!go.destroyed && go.activeInHierarchy)
                 {
                     Rigidbody body = go.GetComponent<Rigidbody>();
-                    if (body != null) go.transform.position += body.velocity * Time.fixedDeltaTime;
+                    if (body == null || body.velocity.Equals(Vector3.zero)) continue;
+                    Vector3 from = go.transform.position;
+                    List<(Collider, Collider)> before = WallsTouched(body, all, walls);
+                    go.transform.position += body.velocity * Time.fixedDeltaTime;
+                    if (WallsTouched(body, all, walls).Exists(pair => !before.Contains(pair)))
+                    {
+                        go.transform.position = from;
+                        body.velocity = Vector3.zero;
+                    }
                 }
-            List<Collider> all = Colliders();
+            all = Colliders();
             List<(Collider, Collider)> began = new List<(Collider, Collider)>();
             HashSet<(int, int)> now = new HashSet<(int, int)>();
             foreach (Collider a in all)
@@ -235,6 +248,20 @@ namespace UnityEngine
                     Tell(b.gameObject, "OnCollisionEnter", new Collision(a.gameObject));
                 }
             }
+        }
+
+        // Each pair of one of the body's solid colliders and a wall that it overlaps.
+        static List<(Collider, Collider)> WallsTouched(Rigidbody body, List<Collider> all, List<Collider> walls)
+        {
+            List<(Collider, Collider)> pairs = new List<(Collider, Collider)>();
+            foreach (Collider c in all)
+                if (c.body == body && !c.isTrigger)
+                {
+                    c.Refresh();
+                    foreach (Collider wall in walls)
+                        if (c.Overlaps(wall)) pairs.Add((c, wall));
+                }
+            return pairs;
         }
 
         static void Tell(GameObject go, string message, object arg)
