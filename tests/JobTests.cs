@@ -123,6 +123,27 @@ public class JobTests : GameTest {
     }
 
     [Fact]
+    public void MeleeEnemyThatMissesStaysInsideTheLevel() {
+        StartGame();
+        Player player = Player.player;
+        Level level = Level.level;
+        Vector3 start = level.GetStart();
+        // The start room is on the top layer, so its ceiling is the level's top.
+        player.transform.position = start + new Vector3(0, 1, 0);
+        MeleeEnemy prefab = level.enemyPrefabs.OfType<MeleeEnemy>().First();
+        MeleeEnemy enemy = UnityEngine.Object.Instantiate(prefab, start - new Vector3(0, 2, 0), Quaternion.identity, level.transform);
+        // It charges up at the player, who steps aside just before it arrives.
+        while (enemy.transform.position.y < start.y - 0.5f) Engine.Frame();
+        player.transform.position = start + new Vector3(1, 1, 1);
+        Frames(10);
+        Assert.Equal(10, player.health);
+
+        Frames(150);
+        Vector3 p = enemy.transform.position;
+        Assert.True(p.x > 0 && p.y > 0 && p.z > 0 && p.x < 6 * level.size.x && p.y < 6 * level.size.y && p.z < 6 * level.size.z);
+    }
+
+    [Fact]
     public void RangedEnemyShootsAProjectileThatHurtsAndDisappears() {
         StartGame();
         RangedEnemy enemy = Spawn<RangedEnemy>(2);
