@@ -4,8 +4,8 @@ using UnityEngine.UI;
 using Gallanix;
 
 /// <summary>
-/// Game-over screen: picks a random message from every line of the text assets and shows the floor
-/// and time reached.
+/// Game-over screen: picks a random message from every non-empty line of the text assets and shows
+/// the floor and time reached.
 /// </summary>
 public class DeathScreen : MonoBehaviour {
 
@@ -17,7 +17,7 @@ public class DeathScreen : MonoBehaviour {
     void Start() {
         List<string> gameOversConcat = new List<string>();
         foreach(TextAsset asset in gameOvers)
-            gameOversConcat.AddRange(asset.text.Split('\n'));
+            gameOversConcat.AddRange(asset.text.Split(new[] { '\n' }, System.StringSplitOptions.RemoveEmptyEntries));
         gameOverMessage.text = Nyx.Choice(gameOversConcat);
         // Marks the player as dead before the score text is built.
         GameManager.manager.dead = true;

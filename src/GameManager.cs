@@ -42,6 +42,7 @@ public class GameManager : MonoBehaviour {
 
     public void BackToMainMenu() {
         mainMenu.gameObject.SetActive(true);
+        dead = false;
         Destroy(level.gameObject);
         Destroy(player.gameObject);
     }
@@ -49,6 +50,7 @@ public class GameManager : MonoBehaviour {
     public void StartGame() {
         // Starts at 0 despite the initializer, so the first floor generated is floor 0.
         floor = 0;
+        dead = false;
         mainMenu.gameObject.SetActive(false);
         AudioManager.Reset();
         AudioManager.PlayMusic(music);

@@ -221,12 +221,12 @@ public class Level : MonoBehaviour {
                     bool backExit = false;
                     int exitcount = 0;
 
-                    // Never links up into the start chunk, keeping its bottom closed.
+                    // Never links up into the start chunk nor down from it, keeping its bottom closed.
                     if (Nyx.value < topBottomRoomConnectionChance && y < size.y - 1 && new IntVector3(x, y + 1, z) != startChunk) {
                         topExit = true;
                         exitcount++;
                     }
-                    if (Nyx.value < topBottomRoomConnectionChance && y > 0) {
+                    if (Nyx.value < topBottomRoomConnectionChance && y > 0 && new IntVector3(x, y, z) != startChunk) {
                         bottomExit = true;
                         exitcount++;
                     }

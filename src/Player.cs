@@ -120,7 +120,7 @@ public class Player : Actor {
             healthIndicator.text = string.Format("health: {0}/{1}", health, maxHealth);
 
             baseGlitchIntensity = 0;
-            mainAnalogGlitch.verticalJump = mainAnalogGlitch.horizontalShake = mainAnalogGlitch.colorDrift = baseGlitchIntensity;
+            weaponDigitalGlitch.intensity = mainAnalogGlitch.verticalJump = mainAnalogGlitch.horizontalShake = mainAnalogGlitch.colorDrift = baseGlitchIntensity;
 
             if (health > maxHealth * 0.5f) {
                 healthIndicator.color = GameSettings.fullHealthColor;

@@ -289,14 +289,16 @@ public class JobTests : GameTest {
         Assert.StartsWith("floor 0 // time ", screen[1]);
         Assert.False(Sound("music").isPlaying);
 
-        Input.Hold("R", true);
-        Engine.Frame();
-        Input.Hold("R", false);
+        PressR();
         Frames(2);
         Assert.Empty(Live<DeathScreen>());
         Assert.Equal(0, GameManager.floor);
         Assert.True(Player.player != null);
         Assert.Equal("health: 10/10", Texts()[0]);
+        // R restarts only a dead run.
+        Level restarted = Level.level;
+        PressR();
+        Assert.Same(restarted, Level.level);
 
         Player.player.TakeDamage(10);
         Frames(2);
@@ -304,8 +306,16 @@ public class JobTests : GameTest {
         Frames(2);
         Assert.True(manager.mainMenu.gameObject.activeSelf);
         Assert.Empty(Live<Level>());
+        PressR();
+        Assert.True(manager.mainMenu.gameObject.activeSelf);
         Program.Click("StartGame");
         Assert.Single(Live<Level>());
+    }
+
+    static void PressR() {
+        Input.Hold("R", true);
+        Engine.Frame();
+        Input.Hold("R", false);
     }
 
     [Fact]
@@ -318,6 +328,9 @@ public class JobTests : GameTest {
         Assert.Equal(0.77f, Hue(Colors.GetLeftTriadColor(Color.HSVToRGB(0.1f, 1, 1))), 3);
         Assert.Equal(0.23f, Hue(Colors.GetRightTriadColor(Color.HSVToRGB(0.9f, 1, 1))), 3);
         Assert.Contains(Colors.GetRandomColor(), Colors.colors);
+        // Neighbours in the hue sequence differ.
+        Assert.NotEqual(Colors.lime, Colors.chartreuse);
+        Assert.NotEqual(Colors.pink, Colors.crimson);
     }
 
     static float Hue(Color c) {

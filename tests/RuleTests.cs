@@ -155,6 +155,17 @@ public class RuleTests : GameTest {
         Assert.Equal(3, Nyx.IntNormal(3, 0));
         Assert.Contains(Nyx.Choice(new List<int> { 4, 5 }), new[] { 4, 5 });
         Assert.Throws<ArgumentOutOfRangeException>(() => Nyx.Choice(new List<int>()));
+
+        // A double that rounds to 1f as a float.
+        Nyx.random = new TopRandom();
+        Assert.True(Nyx.value < 1);
+        Assert.Equal(5, Nyx.Choice(new List<int> { 4, 5 }));
+        Assert.Equal(4, Nyx.Range(2, 5));
+        Assert.True(float.IsFinite(Nyx.Normal()));
+    }
+
+    class TopRandom : System.Random {
+        public override double NextDouble() { return 1 - 1e-12; }
     }
 
     [Fact]

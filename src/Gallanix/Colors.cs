@@ -138,7 +138,7 @@ public static class Colors {
 
     // Chartreuses
 
-    public static readonly Color chartreuse = new Color32(220, 255, 115, 255);
+    public static readonly Color chartreuse = new Color32(127, 255, 0, 255);
     public static readonly Color lightChartreuse = GetLighterColor(chartreuse);
     public static readonly Color lighterChartreuse = GetLighterColor(lightChartreuse);
     public static readonly Color lightestChartreuse = GetLighterColor(lighterChartreuse);
@@ -294,7 +294,7 @@ public static class Colors {
 
     // Crimsons
 
-    public static readonly Color crimson = new Color32(255, 0, 127, 255);
+    public static readonly Color crimson = new Color32(255, 0, 63, 255);
     public static readonly Color lightCrimson = GetLighterColor(crimson);
     public static readonly Color lighterCrimson = GetLighterColor(lightCrimson);
     public static readonly Color lightestCrimson = GetLighterColor(lighterCrimson);

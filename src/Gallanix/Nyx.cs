@@ -23,7 +23,7 @@ namespace Gallanix
         {
             random = new System.Random(seed);
             if (logSeed)
-                Debug.Log("Seed");
+                Debug.Log("Seed: " + seed);
             initialized = true;
         }
 
@@ -43,7 +43,8 @@ namespace Gallanix
             get
             {
                 InitializeIfNot();
-                return (float)random.NextDouble();
+                // A double just below 1 rounds up to 1f; the largest float below 1 takes its place.
+                return Math.Min((float)random.NextDouble(), 0.99999994f);
             }
         }
 
@@ -86,8 +87,9 @@ namespace Gallanix
         {
             InitializeIfNot();
             // Range(0, 3) yields 0, 1 or 2. If min equals max it always returns min; if max is
-            // less than min the result falls in (max, min].
-            return (int)Math.Floor(Range((float)min, (float)max));
+            // less than min the result falls in (max, min]. min is added after the floor, since
+            // adding it as a float can round up to max.
+            return (int)Math.Floor(Range(0f, (float)(max - min))) + min;
         }
 
         public static Vector2 InsideUnitCircle
