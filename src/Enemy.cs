@@ -44,7 +44,7 @@ public class Enemy : Actor {
         Level.level.enemyCount--;
         // The burst takes the current renderer colour, read before any debris is recoloured.
         DeathExplosion spike = Instantiate(deathExplosionPrefab, this.transform.position, Quaternion.identity,
-            Level.level.transform) as DeathExplosion;
+            Level.level.transform);
         spike.Explode(graphics.gameObject.GetComponent<MeshRenderer>().material.color);
         AudioManager.PlayClip(deathSound, this.transform.position);
         int corpses = Nyx.Range(minCorpses, maxCorpses);
@@ -53,7 +53,7 @@ public class Enemy : Actor {
             // Debris pieces are copies of the graphics child, offset randomly inside a unit
             // sphere. They get their own collider and rigidbody so they tumble.
             GameObject corpse = Instantiate(graphics.gameObject, this.transform.position + Nyx.InsideUnitSphere,
-                Quaternion.identity, Level.level.transform) as GameObject;
+                Quaternion.identity, Level.level.transform);
 
             corpse.AddComponent<SphereCollider>();
             Rigidbody rCorpse = corpse.AddComponent<Rigidbody>();
@@ -71,7 +71,7 @@ public class Enemy : Actor {
         for (int i = 0; i < xpNumber; i++)
         {
             Experience xpInstance = Instantiate(experiencePrefab, this.transform.position + Nyx.InsideUnitSphere,
-                Quaternion.identity, Level.level.transform) as Experience;
+                Quaternion.identity, Level.level.transform);
             Rigidbody r = xpInstance.GetComponent<Rigidbody>();
             xpInstance.GetComponent<MeshRenderer>().material.color = GameSettings.xpColor;
             r.AddForce(Nyx.InsideUnitCircleV3 * 500);
@@ -83,7 +83,7 @@ public class Enemy : Actor {
         if (Player.player.health < Player.player.maxHealth && Nyx.value < actualHealthChance) 
         {
             HealthPickup healthInstance = Instantiate(healthPickupPrefab, this.transform.position,
-                Quaternion.identity, Level.level.transform) as HealthPickup;
+                Quaternion.identity, Level.level.transform);
             Rigidbody r = healthInstance.GetComponent<Rigidbody>();
             healthInstance.GetComponent<MeshRenderer>().material.color = GameSettings.healthPickupColor;
             r.AddForce(Nyx.InsideUnitCircleV3 * 500);

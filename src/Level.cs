@@ -104,7 +104,7 @@ public class Level : MonoBehaviour {
                 for (int z = 0; z < size.z; z++) {
                     // For example, with a chunk size of 10, index (2,1,3) sits at (20,10,30).
                     map[x, y, z] = Instantiate(chunkPrefab,
-                        new Vector3((float)(x * chunkPrefab.size.x), (float)(y * chunkPrefab.size.y), (float)(z * chunkPrefab.size.z)),
+                        new Vector3(x * chunkPrefab.size.x, y * chunkPrefab.size.y, z * chunkPrefab.size.z),
                         Quaternion.identity,
                         transform);
                     map[x, y, z].gameObject.name = string.Format("Chunk ({0}, {1}, {2})", x, y, z);
