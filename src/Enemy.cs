@@ -43,9 +43,9 @@ public class Enemy : Actor {
         base.OnDeath();
         Level.level.enemyCount--;
         // The burst takes the current renderer colour, read before any debris is recoloured.
-        DeathExplosion spike = Instantiate(deathExplosionPrefab, this.transform.position, Quaternion.identity,
+        DeathExplosion explosion = Instantiate(deathExplosionPrefab, this.transform.position, Quaternion.identity,
             Level.level.transform);
-        spike.Explode(graphics.gameObject.GetComponent<MeshRenderer>().material.color);
+        explosion.Explode(graphics.gameObject.GetComponent<MeshRenderer>().material.color);
         AudioManager.PlayClip(deathSound, this.transform.position);
         int corpses = Nyx.Range(minCorpses, maxCorpses);
         for (int i = 0; i < corpses; i++)

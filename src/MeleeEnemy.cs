@@ -10,8 +10,8 @@ public class MeleeEnemy : Enemy {
         graphics.Rotate(0, Time.deltaTime * rotationSpeed, 0);
 
         RaycastHit hit;
-        // -513 is ~(1 << 9), so every layer except layer 9 blocks the line.
-        if (!Physics.Linecast(transform.position, Player.position, out hit, -513)) {
+        // Every layer except layer 9 blocks the line.
+        if (!Physics.Linecast(transform.position, Player.position, out hit, ~(1 << 9))) {
             if (rigid.velocity.magnitude <= velocityMax)
                 rigid.AddForce(((Player.position) - transform.position) * acceleration);
         }

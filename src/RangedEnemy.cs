@@ -10,7 +10,7 @@ public class RangedEnemy : Enemy {
     void Update() {
         RaycastHit hit;
         // Same mask as the melee enemy; nothing happens without a clear line to the player.
-        if (!Physics.Linecast(transform.position, Player.position, out hit, -513)) {
+        if (!Physics.Linecast(transform.position, Player.position, out hit, ~(1 << 9))) {
             // The timer only advances while the player is in sight, so the first shot comes
             // fireRate seconds after contact.
             if (timer < fireRate) {
